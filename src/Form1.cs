@@ -22,6 +22,21 @@ namespace HistoryDataTransfer
             InitializeComponent();
         }
 
+        /// <summary>
+        /// 定时转移：每次触发时，未在进行的转移各在一个后台线程中启动
+        /// </summary>
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            if (!UsercrdtmTransfer.DataTransferIsRun)
+            {
+                new System.Threading.Thread(UsercrdtmTransfer.Transfer) { IsBackground = true }.Start();
+            }
+            if (!ChargerecordinfoTransfer.DataTransferIsRun)
+            {
+                new System.Threading.Thread(ChargerecordinfoTransfer.Transfer) { IsBackground = true }.Start();
+            }
+        }
+
 
         protected override void Dispose(bool disposing)
         {
@@ -41,10 +56,19 @@ namespace HistoryDataTransfer
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            // 
+            // timer1
+            // 
+            this.timer1.Enabled = true;
+            this.timer1.Interval = 60000;
+            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Text = "Form1";
         }
         #endregion
+
+        private System.Windows.Forms.Timer timer1;
     }
 
     /// <summary>
@@ -228,8 +252,8 @@ namespace HistoryDataTransfer
         [STAThread]
         static void Main()
         {
-            // The form has no controls of its own. The transfer methods run only when called
-            // elsewhere.
+            // The form has no controls of its own. Its timer starts both transfer methods every
+            // minute, each while it is not already running.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new Form1());

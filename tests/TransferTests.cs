@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using ACS_Parking.DBUtility;
 using MySql.Data.MySqlClient;
 using Xunit;
@@ -104,6 +106,22 @@ namespace HistoryDataTransfer.Tests
             Assert.Equal(1L, Sql("select count(*) from tc_usercrdtm").Rows[0][0]);
             Assert.Contains("tc_usercrdtm数据转移失败", Log("Error"));
             Assert.False(UsercrdtmTransfer.DataTransferIsRun);
+        }
+
+        [Fact]
+        public void Form1TimerTickMovesOldRowsOfBothTables()
+        {
+            InsertRow("tc_usercrdtm", "Crdtm", 1, 100);
+            InsertRow("tc_chargerecordinfo", "ChargeDate", 1, 100);
+            using (var form = new Form1())
+            {
+                object timer = typeof(Form1).GetField("timer1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                timer.GetType().GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timer, new object[] { EventArgs.Empty });
+            }
+            string moved = "select (select count(*) from tc_usercrdtmhistory) + (select count(*) from tc_chargerecordinfohistory)";
+            for (int i = 0; i < 100 && !Sql(moved).Rows[0][0].Equals(2L); i++) Thread.Sleep(100);
+
+            Assert.Equal(2L, Sql(moved).Rows[0][0]);
         }
     }
 }
