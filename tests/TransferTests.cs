@@ -119,7 +119,7 @@ namespace HistoryDataTransfer.Tests
                 timer.GetType().GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timer, new object[] { EventArgs.Empty });
             }
             string moved = "select (select count(*) from tc_usercrdtmhistory) + (select count(*) from tc_chargerecordinfohistory)";
-            for (int i = 0; i < 100 && !Sql(moved).Rows[0][0].Equals(2L); i++) Thread.Sleep(100);
+            for (int i = 0; i < 100 && !(Sql(moved).Rows[0][0].Equals(2L) && !UsercrdtmTransfer.DataTransferIsRun && !ChargerecordinfoTransfer.DataTransferIsRun); i++) Thread.Sleep(100);
 
             Assert.Equal(2L, Sql(moved).Rows[0][0]);
         }
