@@ -33,6 +33,9 @@ namespace HistoryDataTransfer.Tests
             }
         }
 
+        // In the 6 o'clock hour the program stops after its first batch, before that batch's log line.
+        static bool SixOClock { get { return DateTime.Now.Hour == 6; } }
+
         static string Log(string prefix)
         {
             string file = Path.Combine(LogDir, prefix + DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
@@ -68,7 +71,7 @@ namespace HistoryDataTransfer.Tests
             Assert.Equal(before.Rows[0].ItemArray, history.Rows[0].ItemArray);
             Assert.Equal(before.Rows[1].ItemArray, history.Rows[1].ItemArray);
             Assert.Equal(before.Rows[2].ItemArray, Assert.Single(live.Rows.Cast<DataRow>()).ItemArray);
-            Assert.Contains(logLine + "2条", Log(""));
+            Assert.Equal(!SixOClock, Log("").Contains(logLine + "2条"));
             Assert.False(isRun());
         }
 
@@ -91,8 +94,9 @@ namespace HistoryDataTransfer.Tests
 
             UsercrdtmTransfer.Transfer();
 
-            Assert.Equal(0L, Sql("select count(*) from tc_usercrdtm").Rows[0][0]);
-            Assert.Equal(1001L, Sql("select count(*) from tc_usercrdtmhistory where CarCode is null and IsUpload is null").Rows[0][0]);
+            long left = SixOClock ? 1 : 0;
+            Assert.Equal(left, Sql("select count(*) from tc_usercrdtm").Rows[0][0]);
+            Assert.Equal(1001L - left, Sql("select count(*) from tc_usercrdtmhistory where CarCode is null and IsUpload is null").Rows[0][0]);
         }
 
         [Fact]
