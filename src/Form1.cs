@@ -98,7 +98,7 @@ namespace HistoryDataTransfer
                 // The cutoff is the current local time minus 90 days, written into the filter as a
                 // quoted literal. For example, a run at 01:00 compares Crdtm against 01:00 on the
                 // day 90 days earlier. Rows strictly older than that instant qualify.
-                int count = usercrdtmBll.GetTotalCount("'" + DateTime.Now.AddDays(-90) + "' > Crdtm ");
+                int count = usercrdtmBll.GetTotalCount("'" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' > Crdtm ");
                 // The count is taken again after every batch, so the loop ends only when no row is
                 // older than the cutoff. The loop also stops at the 6 o'clock check or when an
                 // exception escapes.
@@ -111,7 +111,7 @@ namespace HistoryDataTransfer
                     // Batches hold at most 1000 rows. The cutoff is recomputed here, so it moves
                     // forward while the job runs. Rows that pass the 90-day mark during a long run
                     // are picked up in later batches.
-                    List<ACS_Parking.Model.tc_usercrdtm> rs = usercrdtmBll.GetModelList(1000, "'" + DateTime.Now.AddDays(-90) + "' > Crdtm ", "Crdtm");
+                    List<ACS_Parking.Model.tc_usercrdtm> rs = usercrdtmBll.GetModelList(1000, "'" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' > Crdtm ", "Crdtm");
                     // A null or empty batch skips the copy step but still goes through the hour
                     // check and the recount below.
                     if (rs != null && rs.Count > 0)
@@ -225,7 +225,7 @@ namespace HistoryDataTransfer
                     }
                     // The recount uses a fresh cutoff, so it can be larger than the previous count
                     // minus the rows just moved.
-                    count = usercrdtmBll.GetTotalCount("'" + DateTime.Now.AddDays(-90) + "' > Crdtm ");
+                    count = usercrdtmBll.GetTotalCount("'" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' > Crdtm ");
                     // The log line shows the size of the batch just processed and the number of
                     // old rows still left in the live table.
                     Util.LogFile.WriteLogMessage("定时转移进出记录历史数据：" + rs.Count + "条，剩余：" + count);
@@ -283,7 +283,7 @@ namespace HistoryDataTransfer
             try
             {
                 // The cutoff is the current local time minus 90 days, compared against ChargeDate.
-                int count = chargeRecordInfoBll.GetTotalCount("'" + DateTime.Now.AddDays(-90) + "' > ChargeDate ");
+                int count = chargeRecordInfoBll.GetTotalCount("'" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' > ChargeDate ");
                 // The loop repeats until no payment row is older than the cutoff, the 6 o'clock
                 // hour is reached or an exception escapes.
                 while(count>0)
@@ -292,7 +292,7 @@ namespace HistoryDataTransfer
 
                     // Each batch holds up to 1000 rows, and the cutoff is recomputed on every
                     // batch.
-                    List<ACS_Parking.Model.tc_chargerecordinfo> rs = chargeRecordInfoBll.GetModelList(1000, "'" + DateTime.Now.AddDays(-90) + "' > ChargeDate ", "ChargeDate");
+                    List<ACS_Parking.Model.tc_chargerecordinfo> rs = chargeRecordInfoBll.GetModelList(1000, "'" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' > ChargeDate ", "ChargeDate");
                     if (rs != null && rs.Count > 0)
                     {
                         foreach (ACS_Parking.Model.tc_chargerecordinfo recordInfo in rs)
@@ -424,7 +424,7 @@ namespace HistoryDataTransfer
                     {
                         break;
                     }
-                    count = chargeRecordInfoBll.GetTotalCount("'" + DateTime.Now.AddDays(-90) + "' > ChargeDate ");
+                    count = chargeRecordInfoBll.GetTotalCount("'" + DateTime.Now.AddDays(-90).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' > ChargeDate ");
                     Util.LogFile.WriteLogMessage("定时转移收费记录历史数据：" + rs.Count + "条，剩余：" + count);
                 }
                 DataTransferIsRun = false;

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -63,7 +64,11 @@ namespace HistoryDataTransfer.Tests
             InsertRow(table, dateColumn, 3, 10);
             DataTable before = Sql("select * from " + table + " order by RecordId");
 
-            transfer();
+            // The cutoff must reach the database in a form it reads under any culture, en-US too.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try { transfer(); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
 
             DataTable history = Sql("select * from " + table + "history order by RecordId");
             DataTable live = Sql("select * from " + table);
