@@ -234,12 +234,12 @@ namespace HistoryDataTransfer
                 // the catch block.
                 DataTransferIsRun = false;
             }
-            catch (Exception ex10)
+            catch (Exception ex)
             {
                 DataTransferIsRun = false;
                 // The full exception text is logged. The method then returns normally, so a caller
                 // gets no error signal apart from the log and the flag.
-                Util.LogFile.WriteErrorLogMessage("tc_usercrdtm数据转移失败" + ex10.ToString());
+                Util.LogFile.WriteErrorLogMessage("tc_usercrdtm数据转移失败" + ex.ToString());
             }
         }
     }
@@ -429,11 +429,11 @@ namespace HistoryDataTransfer
                 }
                 DataTransferIsRun = false;
             }
-            catch (Exception ex10)
+            catch (Exception ex)
             {
                 // The flag is cleared here too, so it never stays true after the method returns.
                 DataTransferIsRun = false;
-                Util.LogFile.WriteErrorLogMessage("tc_chargerecordinfo数据转移失败" + ex10.ToString());
+                Util.LogFile.WriteErrorLogMessage("tc_chargerecordinfo数据转移失败" + ex.ToString());
             }
         }
     }
