@@ -21,9 +21,9 @@ namespace ACS_Parking.BLL
         /// <summary>
         /// 获得前几行数据
         /// </summary>
-        public List<Model.tc_chargerecordinfo> GetModelList(int Top, string strWhere, string filedOrder)
+        public List<Model.tc_chargerecordinfo> GetModelList(int Top, string strWhere, string fieldOrder)
         {
-            return DbHelperMySQL.QueryList<Model.tc_chargerecordinfo>("select * from tc_chargerecordinfo where " + strWhere + " order by " + filedOrder + " limit ?Top", new MySqlParameter("?Top", Top));
+            return DbHelperMySQL.QueryList<Model.tc_chargerecordinfo>("select * from tc_chargerecordinfo where " + strWhere + " order by " + fieldOrder + " limit ?Top", new MySqlParameter("?Top", Top));
         }
     }
 }
